@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Assets.Script.API
+{
+    class APIConstants
+    {
+        public const string host = "203.0.113.10";
+        public const string port = "4000";
+        public const string version = "v1";
+        public static string URI
+        {
+            get { return "http://" + host + ":" + port + "/" +version +"/";}
+        }
+    }
+}

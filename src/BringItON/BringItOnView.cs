@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Assets.Script.BringItON
+{
+    public class BringItOnView : MonoBehaviour
+    {
+
+        public void buttonClicked(string scene)
+        {
+            SceneManager.LoadScene(scene);
+        }
+    }
+}

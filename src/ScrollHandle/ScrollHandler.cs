@@ -1,0 +1,17 @@
+using Assets.Script.Objects;
+using Assets.Script.Other;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.Script.ScrollHandle
+{
+    /// <summary>
+    /// Holds a scroll view and its content parent for assignment in the inspector.
+    /// </summary>
+    public class ScrollHandler : MonoBehaviour
+    {
+        public ScrollRect scroll;
+        public GameObject parent;
+    }
+}
