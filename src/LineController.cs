@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Script.Objects;
-using UnityEngine.SocialPlatforms.Impl;
 
 namespace Assets.Script
 {

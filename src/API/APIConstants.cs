@@ -4,7 +4,7 @@ namespace Assets.Script.API
 {
     class APIConstants
     {
-        public const string host = "203.0.113.10";
+        public static readonly string host = System.Environment.GetEnvironmentVariable("GAME_API_HOST") ?? "203.0.113.10";
         public const string port = "4000";
         public const string version = "v1";
         public static string URI

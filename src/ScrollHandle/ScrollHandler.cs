@@ -1,5 +1,4 @@
 using Assets.Script.Objects;
-using Assets.Script.Other;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
