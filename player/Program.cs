@@ -73,6 +73,8 @@ namespace Player
             // An active SelectView lies over the board and takes the touch, as the scene's
             // blocker does while the board is busy.
             GameObject blocker = Find("SelectView", go => go.activeInHierarchy);
+            if (blocker != null)
+                Console.WriteLine("drag: the board is busy (SelectView lies over it)");
             for (int i = 0; i < targets.Length; i++)
             {
                 GameObject target = blocker != null && targets[i].transform.parent?.name == "Grid" ? blocker : targets[i];

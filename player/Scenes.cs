@@ -36,7 +36,7 @@ namespace Player
             Engine.RegisterScene("Tutorial", Tutorial);
             Engine.RegisterScene("Guidence", Guidence);
             Engine.RegisterScene("HallOfFame", HallOfFame);
-            Engine.RegisterScene("Benchmark03", () => Node("Benchmark").AddComponent<TMPro.Examples.Benchmark03>());
+            Engine.RegisterScene("Benchmark03", Benchmark03);
         }
 
         static GameObject Node(string name, GameObject parent = null, float x = 0, float y = 0)
@@ -123,6 +123,12 @@ namespace Player
             Button("QuitNo", menu.quitView, menu.notQuitGame);
         }
 
+        static void Benchmark03()
+        {
+            Camera();
+            Node("Benchmark").AddComponent<TMPro.Examples.Benchmark03>();
+        }
+
         static void Guidence()
         {
             Camera();
@@ -199,6 +205,9 @@ namespace Player
         {
             Camera();
             GameObject main = Node("GameController");
+            // ObjectController starts first: a continued game's level and bar are restored before
+            // the others read them.
+            var board = main.AddComponent<ObjectController>();
             AudioControl audio = Audio(main);
             main.AddComponent<LevelController>();
             var bars = main.AddComponent<BarController>();
@@ -215,7 +224,6 @@ namespace Player
             main.AddComponent<EnemyProb>();
             var pathFinder = main.AddComponent<Assets.Script.PathFinder.PathFinder>();
             var share = main.AddComponent<ShareHandler>();
-            var board = main.AddComponent<ObjectController>();
 
             // prefabs
             board.coin = Tile<Coin>("coin");
@@ -262,9 +270,8 @@ namespace Player
             GameObject hud = Node("Hud");
             ui.score = Node("Score", hud).AddComponent<Text>();
             ui.score.text = "0";
-            coins.coinText = Label("Coins", hud, "0");
             coins.coinBox = movement.coinBox = powers.coinBox = Node("CoinBox", hud, 200, 400);
-            Label("Multiplier", coins.coinBox, "1X");
+            coins.coinText = Label("Coins", coins.coinBox, "0");
             ui.healthText = Label("Health", hud, "100");
             ui.sheilBarText = Label("ShieldMax", hud, "4");
             ui.enimeText = Label("EnemyValue", hud, "2");

@@ -41,7 +41,6 @@ namespace Assets.Script
 
             StartCoroutine(leveltextMove(LevelController.level + string.Empty, 1.5f));
             sheildCount = 0;
-            healthCount = 0;
             sheildRefresh();
 
 

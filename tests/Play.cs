@@ -68,14 +68,16 @@ namespace Tests
         /// kinds by cell (row by row, letters c s h g + b e for coin, sword, sheild, gun, health,
         /// bullet, enime), health, coins, level with its bar, score.
         /// </summary>
+        public static string Kind(string board, int cell) => Kinds[board.Replace(" ", string.Empty)[cell]];
+
+        static readonly Dictionary<char, string> Kinds = new Dictionary<char, string> { ['c'] = "coin", ['s'] = "sword", ['h'] = "sheild", ['g'] = "gun", ['+'] = "health", ['b'] = "bullet", ['e'] = "enime" };
+
         public static string Saved(string board, int health = 100, int coins = 0, int level = 1, int bar = 0, int score = 0)
         {
             string dir = NewDataDir();
-            var kinds = new Dictionary<char, string> { ['c'] = "coin", ['s'] = "sword", ['h'] = "sheild", ['g'] = "gun", ['+'] = "health", ['b'] = "bullet", ['e'] = "enime" };
             var prefs = new Dictionary<string, object> { ["Born"] = 1, ["Begin"] = 1, ["Health"] = health, ["Coin"] = coins, ["Level"] = level * 24 + bar, ["Score"] = score };
-            string cells = board.Replace(" ", string.Empty);
             for (int i = 0; i < 25; i++)
-                prefs[i.ToString()] = kinds[cells[i]];
+                prefs[i.ToString()] = Kind(board, i);
             File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), Newtonsoft.Json.JsonConvert.SerializeObject(prefs));
             return dir;
         }

@@ -8,6 +8,7 @@ namespace Assets.Script.BringItON
 
         public void buttonClicked(string scene)
         {
+            PlayerPrefs.SetInt("Begin", 1);
             SceneManager.LoadScene(scene);
         }
     }

@@ -1,0 +1,127 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Board play in the Game scene, from known boards written in the game's save format.</summary>
+    public class BoardTests
+    {
+        // Level 1 at full health: the seven swords lift EnemyProb over 49 once 18 tiles stand, so
+        // the 19th tile placed, the gun in cell 12, comes as an enemy.
+        const string EnemyInTheMiddle = "sssh h csssh csghh ccg+b hhg+b";
+
+        // Coins in 0, 1, 4, 5, 10; a gun in 6; few swords, so no enemy comes.
+        const string CoinCorner = "cchgc cg+sb cbh+g hsbg+ +hsbh";
+
+        static int Count(string shown, string name) => Regex.Matches(shown, "^ *" + name + "$", RegexOptions.Multiline).Count;
+
+        [Fact]
+        public void NewGameStartsAFullValidatedBoardAtZeroScoreLevelOneFullHealth()
+        {
+            Play play = Play.Run("Game", "wait 3;show");
+            string shown = play.Shown();
+            var board = Play.Board(shown);
+            Assert.Equal(Enumerable.Range(0, 25), board.Keys.OrderBy(cell => cell));
+            Assert.All(board.Values, kinds => Assert.Single(kinds));
+            Assert.Equal(25, Regex.Matches(shown, @"^    \d+$", RegexOptions.Multiline).Count);
+            Assert.Equal("0", Play.Text(shown, "Score"));
+            Assert.Equal("0", Play.Text(shown, "Coins"));
+            Assert.Equal("1", Play.Text(shown, "Level"));
+            Assert.Equal("100", Play.Text(shown, "Health"));
+            Assert.Contains("globel Count 25", play.Output);
+            Assert.Equal(string.Empty, play.Errors);
+        }
+
+        [Fact]
+        public void ChainsStopAtTheEdgeAtAnotherKindAndOnMovingBackAndShortOnesChangeNothing()
+        {
+            string saved = Play.Saved(CoinCorner);
+            // 4 → 5 wraps across the edge; 6 is a gun; moving back onto 0 undoes 1.
+            Play play = Play.Run("Game", "wait 3;drag 4 5 10;wait 1;drag 0 1 6;wait 1;drag 0 1 0 5;wait 1;show;drag 0 1 5 0;wait 3;show Hud", saved);
+            Assert.Equal("0", Play.Text(play.Shown(), "Coins"));
+            Assert.Equal("0", Play.Text(play.Shown(), "Score"));
+            Assert.Equal("coin", Play.Board(play.Shown())[4].Single());
+            // A tile already in the chain is not taken twice: 0 1 5 0 is a chain of three.
+            Assert.Equal("3", Play.Text(play.Shown(1), "Coins"));
+            Assert.Equal("9", Play.Text(play.Shown(1), "Score"));
+        }
+
+        [Fact]
+        public void EachChainPaysItsEffectWithBulletsCappedAtSix()
+        {
+            string saved = Play.Saved("bbbbb +++bb ccchh gghsc sghcs", health: 50);
+            Play play = Play.Run("Game", "wait 3;drag 5 6 7;wait 3;drag 10 11 12;wait 3;drag 14 13 17;wait 3;drag 0 1 2 3 4 9 8;wait 4;show Hud", saved);
+            string hud = play.Shown();
+            Assert.Equal("56", Play.Text(hud, "Health"));
+            Assert.Equal("3", Play.Text(hud, "Coins"));
+            Assert.Equal(18, Count(hud, @"ShieldCell\d+"));
+            Assert.Equal("+6", Play.Text(hud, "Bullets"));
+            Assert.Equal(6, Count(hud, "Bullet[1-6]"));
+            Assert.Equal("48", Play.Text(hud, "Score"));
+        }
+
+        [Fact]
+        public void GunChainShootsEnemiesPayingTheirValueInBullets()
+        {
+            string saved = Play.Saved("sssss ssccc hhhhh ghccb gggbb");
+            Play play = Play.Run("Game", "wait 3;show Grid;drag 19 24 23;wait 6;drag 20 21 22;wait 6;show Hud", saved);
+            Assert.Equal("enime", Play.Board(play.Shown())[15].Single());
+            Assert.Equal("+1", Play.Text(play.Shown(1), "Bullets"));
+            Assert.Equal("28", Play.Text(play.Shown(1), "Score"));
+        }
+
+        [Fact]
+        public void SwordChainKillsEnemiesShowsTheTalentAndFillsTheBarToTheNextLevel()
+        {
+            string saved = Play.Saved(EnemyInTheMiddle, bar: 20);
+            Play play = Play.Run("Game", "wait 3;show Grid;drag 6 7 12 11;wait 1;show Talent;wait 6;show", saved);
+            Assert.Equal("enime", Play.Board(play.Shown())[12].Single());
+            Assert.Contains("Talent4 \"Good hunt\"", play.Shown(1));
+            string after = play.Shown(2);
+            Assert.Equal("32", Play.Text(after, "Score"));
+            Assert.Equal("2", Play.Text(after, "Level"));
+            Assert.Contains("  PowerWindow", after);
+        }
+
+        [Fact]
+        public void EnemiesLeftAttackTheShieldFirstThenHealth()
+        {
+            Play open = Play.Run("Game", "wait 3;drag 5 10 15;wait 6;show Hud", Play.Saved(EnemyInTheMiddle));
+            Assert.Equal("98", Play.Text(open.Shown(), "Health"));
+            Play shielded = Play.Run("Game", "wait 3;drag 3 4 9;wait 6;show Hud", Play.Saved(EnemyInTheMiddle));
+            Assert.Equal("100", Play.Text(shielded.Shown(), "Health"));
+            Assert.Equal(6, Count(shielded.Shown(), @"ShieldCell\d+"));
+        }
+
+        [Fact]
+        public void HealthAtZeroEndsTheGameWithScoreLevelAndButtons()
+        {
+            // Level 12 enemies are worth 4: the one left takes the last 4 health.
+            Play play = Play.Run("Game", "wait 3;drag 5 10 15;wait 8;show", Play.Saved(EnemyInTheMiddle, health: 4, level: 12, score: 120));
+            string shown = play.Shown();
+            Assert.Equal("129", Play.Text(shown, "FinalScore"));
+            Assert.Equal("12", Play.Text(shown, "Bounty"));
+            Assert.Contains("    Again\n    Spread\n    GiveUp", shown);
+            Assert.DoesNotContain("  Hud", shown);
+        }
+
+        [Fact]
+        public void BoardWithNoChainIsReshuffled()
+        {
+            const string noChain = "cshg+ gbcsh +shbc bgc+s hs+gb";
+            Play play = Play.Run("Game", "wait 4;show Grid", Play.Saved(noChain, health: 50));
+            var board = Play.Board(play.Shown());
+            Assert.Equal(25, board.Count);
+            Assert.Contains(Enumerable.Range(0, 25), cell => board[cell].Single() != Play.Kind(noChain, cell));
+        }
+
+        [Fact]
+        public void HintMarksAChainAfterIdling()
+        {
+            Play play = Play.Run("Game", "wait 5;show HintGrid;wait 3.8;show HintGrid", Play.Saved(CoinCorner));
+            Assert.DoesNotContain("Hint(Clone)", play.Shown(0));
+            Assert.Contains("Hint(Clone)", play.Shown(1));
+        }
+    }
+}
