@@ -9,12 +9,12 @@ namespace Tests
     {
         // Level 1 at full health: the seven swords lift EnemyProb over 49 once 18 tiles stand, so
         // the 19th tile placed, the gun in cell 12, comes as an enemy.
-        const string EnemyInTheMiddle = "sssh h csssh csghh ccg+b hhg+b";
+        internal const string EnemyInTheMiddle = "sssh h csssh csghh ccg+b hhg+b";
 
         // Coins in 0, 1, 4, 5, 10; a gun in 6; few swords, so no enemy comes.
-        const string CoinCorner = "cchgc cg+sb cbh+g hsbg+ +hsbh";
+        internal const string CoinCorner = "cchgc cg+sb cbh+g hsbg+ +hsbh";
 
-        static int Count(string shown, string name) => Regex.Matches(shown, "^ *" + name + "$", RegexOptions.Multiline).Count;
+        internal static int Count(string shown, string name) => Regex.Matches(shown, "^ *" + name + "$", RegexOptions.Multiline).Count;
 
         [Fact]
         public void NewGameStartsAFullValidatedBoardAtZeroScoreLevelOneFullHealth()

@@ -48,7 +48,11 @@ namespace Assets.Script.Objects
         /// </summary>
         public static System.Collections.Generic.List<MainObject> touchedList=new System.Collections.Generic.List<MainObject>();
 
-        public static bool mousePress=false;
+        /// <summary>
+        /// True while no finger is down, as before the first touch: ObjectController then clears
+        /// the chain once it has been resolved.
+        /// </summary>
+        public static bool mousePress=true;
 
         public int offset = 60;
 
