@@ -30,7 +30,6 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal Func<Action<float>> begin;
         internal Action<float> apply;
-        internal bool fresh = true;
     }
 
     public static class DOTween
@@ -53,10 +52,7 @@ namespace DG.Tweening
                     tweens.Remove(tween);
                     continue;
                 }
-                if (tween.fresh)
-                    tween.fresh = false;
-                else
-                    tween.elapsed += deltaTime;
+                tween.elapsed += deltaTime;
                 if (tween.elapsed < tween.delay)
                     continue;
                 if (tween.apply == null)
