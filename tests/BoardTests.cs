@@ -1,5 +1,8 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Assets.Script.Objects;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -122,6 +125,41 @@ namespace Tests
             Play play = Play.Run("Game", "wait 5;show HintGrid;wait 3.8;show HintGrid", Play.Saved(CoinCorner));
             Assert.DoesNotContain("Hint(Clone)", play.Shown(0));
             Assert.Contains("Hint(Clone)", play.Shown(1));
+        }
+
+        [Fact]
+        public void LineAndMarkersFollowTheChainAndClearOnRelease()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Play.Saved(CoinCorner));
+            global::Player.Scenes.Register();
+            Engine.Open("Game");
+            Engine.Run(3);
+            GameObject grid = Engine.Roots.Single(go => go.name == "Grid");
+            Transform markers = Engine.Roots.Single(go => go.name == "Markers").transform;
+            var line = Engine.Roots.Single(go => go.name == "Line").GetComponent<LineRenderer>();
+            GameObject Tile(int cell) => grid.transform.Cast<Transform>().Single(tile => tile.GetComponent<MainObject>().index == cell).gameObject;
+            void Touch(int cell, bool press = false)
+            {
+                if (press)
+                    Engine.PointerDown(Tile(cell));
+                else
+                    Engine.PointerMove(Tile(cell));
+                Engine.Run(0.06f);
+            }
+
+            Touch(0, true);
+            Touch(1);
+            Touch(5);
+            Assert.Equal(3, markers.childCount);
+            Assert.Equal(3, line.positionCount);
+            Assert.Equal(Tile(5).transform.position.x, line.GetPosition(2).x);
+            Touch(1);
+            Assert.Equal(2, markers.childCount);
+            Assert.Equal(2, line.positionCount);
+            Engine.PointerUp();
+            Engine.Run(0.06f);
+            Assert.Equal(0, markers.childCount);
+            Assert.Equal(new Vector3(1000, 1000, 0), line.GetPosition(0));
         }
     }
 }

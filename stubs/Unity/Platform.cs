@@ -33,15 +33,17 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, object> values;
+        static string loadedFrom;
 
         static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
+        /// <summary>Read again when the setting names another folder.</summary>
         static Dictionary<string, object> Values
         {
             get
             {
-                if (values == null)
-                    values = File.Exists(FilePath)
+                if (values == null || loadedFrom != FilePath)
+                    values = File.Exists(loadedFrom = FilePath)
                         ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath))
                         : new Dictionary<string, object>();
                 return values;
