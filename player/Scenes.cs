@@ -83,7 +83,6 @@ namespace Player
         static void Camera()
         {
             GameObject camera = Node("Main Camera");
-            camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
         }
 

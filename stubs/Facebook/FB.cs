@@ -15,8 +15,6 @@ namespace Facebook.Unity
     public enum HttpMethod
     {
         GET,
-        POST,
-        DELETE,
     }
 
     public interface IResult

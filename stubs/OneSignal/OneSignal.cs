@@ -10,8 +10,6 @@ public class OneSignal
 
     public enum OSInFocusDisplayOption
     {
-        None,
-        InAppAlert,
         Notification,
     }
 

@@ -164,7 +164,7 @@ namespace DG.Tweening
             {
                 Vector3 from = t.position;
                 return p => t.position = p >= 1 ? from : from + new Vector3(
-                    (float)(random.NextDouble() * 2 - 1), (float)(random.NextDouble() * 2 - 1)) * strength * (fadeOut ? 1 - p : 1);
+                    (float)(random.NextDouble() * 2 - 1), (float)(random.NextDouble() * 2 - 1), 0) * strength * (fadeOut ? 1 - p : 1);
             });
         }
 

@@ -346,11 +346,6 @@ namespace UnityEngine
         {
             if (obj is GameObject go)
                 toDestroy.Add(go);
-            else if (obj is Component component)
-            {
-                component.go.components.Remove(component);
-                component.destroyed = true;
-            }
         }
 
         static void MarkDestroyed(GameObject go)
@@ -392,7 +387,6 @@ namespace UnityEngine
         {
             var clone = new GameObject(original.name);
             clone.SetActive(original.activeSelf);
-            clone.tag = original.tag;
             if (parent != null)
                 clone.transform.SetParent(parent);
             map[original] = clone;

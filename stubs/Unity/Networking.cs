@@ -23,24 +23,12 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            try
-            {
-                bytes = url.StartsWith("file://")
-                    ? File.ReadAllBytes(new Uri(url).LocalPath)
-                    : Http.GetByteArrayAsync(url).GetAwaiter().GetResult();
-            }
-            catch (Exception e)
-            {
-                error = e.Message;
-                bytes = new byte[0];
-            }
+            bytes = url.StartsWith("file://")
+                ? File.ReadAllBytes(new Uri(url).LocalPath)
+                : Http.GetByteArrayAsync(url).GetAwaiter().GetResult();
         }
 
         public byte[] bytes { get; }
-
-        public string error { get; }
-
-        public bool isDone => true;
 
         public override bool keepWaiting => false;
 
@@ -80,8 +68,6 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
-        public long responseCode { get; private set; }
-
         public void SetRequestHeader(string name, string value)
         {
             headers[name] = value;
@@ -99,10 +85,9 @@ namespace UnityEngine.Networking
             try
             {
                 HttpResponseMessage response = WWW.Http.Send(request);
-                responseCode = (long)response.StatusCode;
                 downloadHandler.text = new StreamReader(response.Content.ReadAsStream()).ReadToEnd();
                 if (!response.IsSuccessStatusCode)
-                    error = "HTTP/1.1 " + responseCode;
+                    error = "HTTP/1.1 " + (int)response.StatusCode;
             }
             catch (Exception e)
             {

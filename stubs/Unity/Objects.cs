@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -40,11 +39,6 @@ namespace UnityEngine
         {
             Debug.Log(message);
         }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
     }
 
     public sealed class GameObject : Object
@@ -67,8 +61,6 @@ namespace UnityEngine
         public Transform transform { get; }
 
         public GameObject gameObject => this;
-
-        public string tag { get; set; } = "Untagged";
 
         public bool activeSelf => active;
 
