@@ -22,9 +22,9 @@ namespace GameServer
     {
         static readonly List<User> users = new List<User>();
 
-        public static void Main(string[] args)
+        public static void Main()
         {
-            string port = args.Length > 0 ? args[0] : "4000";
+            const string port = "4000";
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/v1/");
             listener.Start();

@@ -30,7 +30,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
     public class LineRenderer : Renderer
@@ -132,23 +131,13 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        public int width, height;
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect };
+            return new Sprite();
         }
     }
 }

@@ -21,19 +21,19 @@ namespace UnityEngine
     {
         internal static readonly HttpClient Http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
+        /// <summary>Reads the whole answer; a missing file or an unreachable host throws.</summary>
         public WWW(string url)
         {
-            bytes = url.StartsWith("file://")
-                ? File.ReadAllBytes(new Uri(url).LocalPath)
-                : Http.GetByteArrayAsync(url).GetAwaiter().GetResult();
+            if (url.StartsWith("file://"))
+                File.ReadAllBytes(new Uri(url).LocalPath);
+            else
+                Http.GetByteArrayAsync(url).GetAwaiter().GetResult();
         }
-
-        public byte[] bytes { get; }
 
         public override bool keepWaiting => false;
 
-        /// <summary>No image decoder: a blank texture of the placeholder's size.</summary>
-        public Texture2D texture => new Texture2D(1, 1);
+        /// <summary>No image decoder: a blank texture.</summary>
+        public Texture2D texture => new Texture2D();
     }
 }
 
