@@ -101,12 +101,17 @@ namespace Tests
         public void HealthAtZeroEndsTheGameWithScoreLevelAndButtons()
         {
             // Level 12 enemies are worth 4: the one left takes the last 4 health.
-            Play play = Play.Run("Game", "wait 3;drag 5 10 15;wait 8;show", Play.Saved(EnemyInTheMiddle, health: 4, level: 12, score: 120));
-            string shown = play.Shown();
+            Play play = Play.Run("Game", "wait 3;drag 5 10 15;wait 8;show;click Again;wait 4;show Hud", Play.Saved(EnemyInTheMiddle, health: 4, level: 12, score: 120));
+            string shown = play.Shown(0);
             Assert.Equal("129", Play.Text(shown, "FinalScore"));
             Assert.Equal("12", Play.Text(shown, "Bounty"));
             Assert.Contains("    Again\n    Spread\n    GiveUp", shown);
             Assert.DoesNotContain("  Hud", shown);
+            // The lost game is no longer the saved one: Again starts a new game.
+            string again = play.Shown(1);
+            Assert.Equal("100", Play.Text(again, "Health"));
+            Assert.Equal("1", Play.Text(again, "Level"));
+            Assert.Equal("0", Play.Text(again, "Score"));
         }
 
         [Fact]

@@ -115,6 +115,10 @@ namespace Tests
         {
             Play play = Level22("MidasFist", "drag MidasFist;wait 0.5;show PowerDescription");
             Assert.Equal("PowerDescription\n  MidasFistInfo \"MidasFist\"\n", play.Shown().Substring("show PowerDescription\n".Length));
+
+            // A used icon's collider is off, so holding it shows nothing (Shadows shows no description when used).
+            Play used = Level22("Shadows", "click Shadows;wait 0.5;drag Shadows;wait 0.5;show PowerDescription");
+            Assert.Contains("show: PowerDescription is not shown", used.Output);
         }
     }
 }

@@ -43,6 +43,8 @@ namespace Assets.Script.gameOver
             GetComponent<UIControl>().score.text = 0+string.Empty;
             // Set to 0 here, while LevelController starts it at 1.
             LevelController.level = 0;           
+            // The game that is over is no longer the saved game.
+            PlayerPrefs.SetInt("Born", 0);
 
 
         }

@@ -267,13 +267,13 @@ namespace UnityEngine
         {
             if (hover != null && hover.destroyed)
                 hover = null;
-            if (pressPending && hover != null)
+            if (pressPending && Touchable(hover))
             {
                 pressed = hover;
                 SendTo(hover, "OnMouseDown");
             }
             pressPending = false;
-            if (hover != null)
+            if (Touchable(hover))
                 SendTo(hover, "OnMouseOver");
             if (releasePending)
             {
@@ -282,6 +282,18 @@ namespace UnityEngine
                     SendTo(pressed, "OnMouseUp");
                 pressed = hover = null;
             }
+        }
+
+        /// <summary>As in Unity, OnMouseDown and OnMouseOver reach only an active object with an
+        /// enabled collider.</summary>
+        static bool Touchable(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy)
+                return false;
+            foreach (Component component in go.components)
+                if (component is Collider2D collider && collider.enabled)
+                    return true;
+            return false;
         }
 
         static void SendTo(GameObject go, string message)

@@ -128,11 +128,6 @@ namespace UnityEngine
         {
             return go.GetComponent<T>();
         }
-
-        public T GetComponentInChildren<T>()
-        {
-            return go.GetComponentInChildren<T>();
-        }
     }
 
     public class Behaviour : Component
