@@ -135,8 +135,8 @@ namespace Assets.Script
         }
 
         /// <summary>
-        /// This computes the clamped target but leaves value unchanged; bulletShake raises value
-        /// only after its animation, so getBulletCount still returns the old count until then.
+        /// This computes the clamped target and takes it as the count at once, so a second call
+        /// during the animation adds to it; bulletShake shows the new icons one by one.
         /// </summary>
         public void bulletChildControl(int bulletValue)
         {
@@ -156,7 +156,8 @@ namespace Assets.Script
             // gets 3.
             StartCoroutine(bulletMove(x- value));
             // Icons from the current count up to x are turned on one by one.
-            StartCoroutine(bulletShake(x));
+            StartCoroutine(bulletShake(value, x));
+            value = x;
 
         }
 
@@ -197,14 +198,14 @@ namespace Assets.Script
             
         }
 
-        IEnumerator bulletShake(int count)
+        IEnumerator bulletShake(int from, int count)
         {
             
             yield return new WaitForSeconds(0.2f);
 
             // Indexes children directly, so bulletbox needs at least count children in the same
             // order as the icons.
-            for (int x = value; x < count; x++)
+            for (int x = from; x < count; x++)
             {
                 yield return new WaitForSeconds(0.3f);
                 bulletbox.transform.GetChild(x).gameObject.SetActive(true);
@@ -213,8 +214,6 @@ namespace Assets.Script
                 // Needs an AudioControl on this same GameObject.
                 this.GetComponent<AudioControl>().gunCollectPlay();
             }
-            // The count is committed here, at the end of the animation.
-            value = count;
             bulletText.text = "+" + value;
 
         }

@@ -210,10 +210,11 @@ namespace Assets.Script
 
            yield return new WaitForSeconds(2);
             sheild.SetActive(true);
-            // A previous break moved the shield and scaled it by 6, so its start position and
-            // scale are restored here.
+            // A previous break moved the shield, scaled it by 6 and faded it out, so its start
+            // position, scale and alpha are restored here.
             allSheild.transform.position=allSheildPostion;
             allSheild.transform.localScale=allSheildScale;
+            allSheild.GetComponent<Image>().DOFade(1, 0);
             allSheild.SetActive(false);
         
            

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Assets.Script;
 using Assets.Script.Objects;
 using UnityEngine;
 using Xunit;
@@ -62,6 +63,12 @@ namespace Tests
             Assert.Equal("+6", Play.Text(hud, "Bullets"));
             Assert.Equal(6, Count(hud, "Bullet[1-6]"));
             Assert.Equal("48", Play.Text(hud, "Score"));
+
+            // Three more bullets chained as soon as the board is free, while the six icons still
+            // appear: the count stays at six.
+            Play again = Play.Run("Game", "wait 3;drag 0 1 2 3 4 9 8;wait 1.8;drag 20 21 22;wait 3;show Hud", Play.Saved("bbbbb chcbb gchgc h+gch bbb+g", health: 50));
+            Assert.DoesNotContain("busy", again.Output);
+            Assert.Equal("+6", Play.Text(again.Shown(), "Bullets"));
         }
 
         [Fact]
@@ -95,6 +102,16 @@ namespace Tests
             Play shielded = Play.Run("Game", "wait 3;drag 3 4 9;wait 6;show Hud", Play.Saved(EnemyInTheMiddle));
             Assert.Equal("100", Play.Text(shielded.Shown(), "Health"));
             Assert.Equal(6, Count(shielded.Shown(), @"ShieldCell\d+"));
+
+            // The whole shield fades out at the end of a break and shows again at the next one,
+            // here an attack that the shield left by the first one holds.
+            var ui = Play.Here<UIControl>("Game", "wait 3;drag 3 4 9;wait 6", Play.Saved(EnemyInTheMiddle));
+            var whole = ui.allSheild.GetComponent<UnityEngine.UI.Image>();
+            Assert.Equal(0f, whole.color.a);
+            ui.updateAttack(0, 0);
+            Engine.Run(2.5f);
+            Assert.True(ui.allSheild.activeSelf);
+            Assert.Equal(1f, whole.color.a);
         }
 
         [Fact]

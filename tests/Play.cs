@@ -38,6 +38,29 @@ namespace Tests
             return new Play { Output = output, Errors = errors.Result };
         }
 
+        /// <summary>
+        /// Runs the player in this process, so that a test can then read the objects of the scene
+        /// left open (Engine.Roots).
+        /// </summary>
+        public static T Here<T>(string scene, string commands, string dataDir)
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            TextReader input = Console.In;
+            TextWriter output = Console.Out;
+            Console.SetIn(new StringReader(commands.Replace(";", "\n")));
+            Console.SetOut(TextWriter.Null);
+            try
+            {
+                global::Player.Program.Main(new[] { scene });
+            }
+            finally
+            {
+                Console.SetIn(input);
+                Console.SetOut(output);
+            }
+            return UnityEngine.Engine.Roots.Select(root => root.GetComponent<T>()).First(found => found != null);
+        }
+
         /// <summary>The output of the n-th show command (0 = first).</summary>
         public string Shown(int n = 0)
         {

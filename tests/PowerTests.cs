@@ -1,4 +1,5 @@
 using System.Linq;
+using Assets.Script.PowerControl;
 using Xunit;
 
 namespace Tests
@@ -35,6 +36,11 @@ namespace Tests
 
             Play three = Level12("click BuyShadows;click BuyPoison;click BuyBastard;show", 100);
             Assert.DoesNotContain("PowerWindow", three.Shown());
+
+            // The window's arrow pulses one punch at a time, never far from its own scale.
+            var powers = Play.Here<PowerUIController>("Game", "wait 5", Play.Saved(BoardTests.CoinCorner, health: 10, level: 12));
+            Assert.True(powers.arrowDown.activeSelf);
+            Assert.InRange(powers.arrowDown.transform.localScale.x, -0.5f, 2.5f);
         }
 
         [Fact]

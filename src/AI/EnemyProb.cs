@@ -18,6 +18,7 @@ namespace Assets.Script.AI
             level = LevelController.level;
             var probFactor = 0.0f;
             this.sheildCount = GetComponent<BarController>().getSheildCount();
+            this.bulletCount = GetComponent<BulletContontroller>().getBulletCount();
             var maxsheidvalue= GetComponent<LevelController>().getSheildMaxValue();
             probCounter();
             // Six or more enemies on the field always yield 0.

@@ -76,6 +76,7 @@ namespace Assets.Script.API
                         Debug.Log("dsaddsakdfsdfsd");
                         StartCoroutine(leaderBoard());
                     }
+                    wwwreg.Dispose();
                 }
                 else
                 {
@@ -88,6 +89,7 @@ namespace Assets.Script.API
                 }
 
             }
+            www.Dispose();
         }
 
         IEnumerator leaderBoard()
@@ -116,6 +118,7 @@ namespace Assets.Script.API
 
                     GetComponent<LeaderBoardHandler>().addValues(user);
                 }
+                www.Dispose();
             }
 
 
@@ -155,6 +158,7 @@ namespace Assets.Script.API
                 GetComponent<LeaderBoardHandler>().setScore(userScore.score);
                 GetComponent<LeaderBoardHandler>().setRank(userScore.rank);
             }
+            www.Dispose();
         }
         [Serializable]
         private class Wrapper<T>

@@ -25,6 +25,12 @@ namespace Assets.Script.API
         }
         private void resultAPI(IGraphResult result)
         {
+            if (result.Error != null)
+            {
+                print("Error " + result.Error);
+                OnBackToMenu();
+                return;
+            }
             string id = result.ResultDictionary["id"].ToString();
             string[] nickName = result.ResultDictionary["name"].ToString().Split(' ');
             GetComponent<APICaller>().login(id.ToString(), nickName[0]);

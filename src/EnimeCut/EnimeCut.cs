@@ -25,9 +25,9 @@ namespace Assets.Script.EnimeCut
             if (GetComponent<Collider2D>().isTrigger)
             {
                 firstPostionTouched = true;
-                // Screen pixel coordinates are stored as they are, without conversion to world
-                // space.
-                firstTouchPostion = new Vector3(Input.mousePosition.x, Input.mousePosition.y, -200);
+                // The touch is turned from screen pixels into world space, where the line is drawn.
+                firstTouchPostion = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                firstTouchPostion.z = -200;
             }
         }
 
@@ -39,7 +39,8 @@ namespace Assets.Script.EnimeCut
             {
                 linerend.SetVertexCount(2);
                 linerend.SetPosition(0, firstTouchPostion);
-                linerend.SetPosition(1, new Vector3(Input.mousePosition.x, Input.mousePosition.y, -200));
+                Vector3 releasePostion = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                linerend.SetPosition(1, new Vector3(releasePostion.x, releasePostion.y, -200));
                 firstPostionTouched = false;
             }
         }

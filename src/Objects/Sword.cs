@@ -57,7 +57,7 @@ namespace Assets.Script.Objects
                     if (AudioController.AudioControl.sound)
                     {
                         // The volume drops with chain length. With 2 tiles it is 1 - 0.25*2 = 0.5.
-                        if (1f - 0.2f * touchedList.Count < 0.3f)
+                        if (1f - 0.25f * touchedList.Count < 0.3f)
                             clickAudio.volume = 0.3f;
                         else
                             clickAudio.volume = 1f - 0.25f * touchedList.Count;

@@ -326,7 +326,8 @@ namespace Assets.Script.PowerControl
         private void powerDiscriptionShow(int index)
         {
             // Reset to the start point each time so a second call during an open slide starts
-            // over.
+            // over; the slides still running are stopped.
+            powerdiscription.transform.DOKill();
             powerdiscription.transform.position = powerDislastPos.transform.position;
             powerdiscription.SetActive(true);
             foreach (Transform obj in powerdiscription.transform)
@@ -338,6 +339,7 @@ namespace Assets.Script.PowerControl
         }
         private IEnumerator powerViewControl(int index)
         {
+            int show = ++TimeCounter.discriptionShows;
             int count = 0;
             foreach (Transform obj in powerdiscription.transform)
             {
@@ -350,7 +352,8 @@ namespace Assets.Script.PowerControl
             }
             powerdiscription.transform.DOMove(powerDisFirstPos.transform.position, 0.3f, true).OnComplete(delegate () { });
             yield return new WaitForSeconds(2);
-            powerdiscription.transform.DOMove(powerDislastPos.transform.position, 0.5f, true);
+            if (show == TimeCounter.discriptionShows)
+                powerdiscription.transform.DOMove(powerDislastPos.transform.position, 0.5f, true);
         }
         /// <summary>
         /// Disables only the button at position index; an index past the last child changes

@@ -63,7 +63,10 @@ namespace Assets.Script.PowerControl
             {
                 arrowDown.SetActive(false);
                 arrowUp.SetActive(true);
-                arrowUp.transform.DOPunchScale(arrowUp.transform.localScale * 1.3f, 0.5f, 1, 0);
+                // One punch at a time: a new one each step would start from an already punched
+                // scale.
+                if (!DOTween.IsTweening(arrowUp.transform))
+                    arrowUp.transform.DOPunchScale(arrowUp.transform.localScale * 1.3f, 0.5f, 1, 0);
             }
             else
             {
@@ -71,7 +74,8 @@ namespace Assets.Script.PowerControl
                 arrowUp.SetActive(false);
                 // The down arrow punches by the up arrow's scale, so both arrows must share the
                 // same scale.
-                arrowDown.transform.DOPunchScale(arrowUp.transform.localScale * 1.3f, 0.5f, 1, 0);
+                if (!DOTween.IsTweening(arrowDown.transform))
+                    arrowDown.transform.DOPunchScale(arrowUp.transform.localScale * 1.3f, 0.5f, 1, 0);
             }
 
         }

@@ -15,6 +15,9 @@ namespace Assets.Script.PowerControl
         public  GameObject powerdiscription,powerDislastPos,powerDisFirstPos;
         public int index;
         float time;
+        // Counts the times the shared description panel was shown, by an icon or a power: only
+        // the latest showing slides it back.
+        internal static int discriptionShows;
         private void OnMouseDown()
         {
             time = Time.time;
@@ -34,6 +37,7 @@ namespace Assets.Script.PowerControl
         }
         private void powerDiscriptionShow(int index)
         {
+            powerdiscription.transform.DOKill();
             powerdiscription.transform.position = powerDislastPos.transform.position;
             powerdiscription.SetActive(true);
             foreach (Transform obj in powerdiscription.transform)
@@ -45,6 +49,7 @@ namespace Assets.Script.PowerControl
         }
         private IEnumerator powerViewControl(int index)
         {
+            int show = ++discriptionShows;
             int count = 0;
             foreach (Transform obj in powerdiscription.transform)
             {
@@ -57,7 +62,8 @@ namespace Assets.Script.PowerControl
             }
             powerdiscription.transform.DOMove(powerDisFirstPos.transform.position, 0.3f, true).OnComplete(delegate () { });
             yield return new WaitForSeconds(2);
-            powerdiscription.transform.DOMove(powerDislastPos.transform.position, 0.5f, true);
+            if (show == discriptionShows)
+                powerdiscription.transform.DOMove(powerDislastPos.transform.position, 0.5f, true);
         }
     }
 }

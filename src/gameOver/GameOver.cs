@@ -90,6 +90,7 @@ namespace Assets.Script.gameOver
                 {
                     Debug.Log(www.downloadHandler.text + "dasdjsahj");
                 }
+                www.Dispose();
 
             }
         }

@@ -147,6 +147,8 @@ namespace Assets.Script.mainmenu
                     backGroundWithoutLightning.SetActive(true);
                     lightning.SetActive(false);
 
+                    // A dark pause between flashes keeps them apart.
+                    yield return new WaitForSeconds(0.2f);
                 }
 
                 

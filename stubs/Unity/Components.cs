@@ -99,6 +99,11 @@ namespace UnityEngine
                 return null;
             }
         }
+
+        /// <summary>No screen here: the pointer's position is given in world units, so a screen
+        /// point lies on the world point of the same x and y, z in front of the camera.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position) =>
+            new Vector3(position.x, position.y, transform.position.z + position.z);
     }
 
     public class Collider2D : Behaviour

@@ -1,7 +1,8 @@
 // Stand-in for DOTween (DG.Tweening): a tween runs after its delay over its duration, linearly
 // (Ease is accepted and ignored); punch and shake tweens end where they began; SetLoops(n)
 // repeats, -1 forever; OnComplete runs once after the last loop; a tween whose target was
-// destroyed stops. The engine advances all tweens once a frame.
+// destroyed stops; DOKill stops a target's tweens where they are. The engine advances all tweens
+// once a frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,6 +43,10 @@ namespace DG.Tweening
             tweens.Add(tween);
             return tween;
         }
+
+        internal static int Kill(Component target) => tweens.RemoveAll(tween => tween.target == target);
+
+        public static bool IsTweening(object target) => tweens.Exists(tween => tween.target == target);
 
         internal static void UpdateAll(float deltaTime)
         {
@@ -111,6 +116,9 @@ namespace DG.Tweening
         /// <summary>Swings back and forth vibrato times, fading out, and is zero at the end.</summary>
         static float Punch(float progress, int vibrato) =>
             progress >= 1 ? 0 : (float)(Math.Sin(progress * Math.PI * (vibrato + 1)) * (1 - progress));
+
+        /// <summary>Stops the tweens running on the target where they are.</summary>
+        public static int DOKill(this Component target) => DOTween.Kill(target);
 
         public static Tween DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
             DOTween.Add(t, duration, () =>

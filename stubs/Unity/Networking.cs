@@ -50,6 +50,7 @@ namespace UnityEngine.Networking
         readonly HttpMethod method;
         readonly WWWForm form;
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
+        HttpResponseMessage response;
 
         UnityWebRequest(string url, HttpMethod method, WWWForm form)
         {
@@ -84,7 +85,7 @@ namespace UnityEngine.Networking
                     request.Headers.TryAddWithoutValidation(header.Key, header.Value);
             try
             {
-                HttpResponseMessage response = WWW.Http.Send(request);
+                response = WWW.Http.Send(request);
                 downloadHandler.text = new StreamReader(response.Content.ReadAsStream()).ReadToEnd();
                 if (!response.IsSuccessStatusCode)
                     error = "HTTP/1.1 " + (int)response.StatusCode;
@@ -95,6 +96,12 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
             return new AsyncOperation { isDone = true };
+        }
+
+        /// <summary>Releases the answer that Send() kept.</summary>
+        public void Dispose()
+        {
+            response?.Dispose();
         }
     }
 }
