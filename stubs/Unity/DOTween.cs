@@ -44,7 +44,8 @@ namespace DG.Tweening
             return tween;
         }
 
-        internal static int Kill(Component target) => tweens.RemoveAll(tween => tween.target == target);
+        /// <summary>Stops the tweens running on the target where they are.</summary>
+        public static int DOKill(this Component target) => tweens.RemoveAll(tween => tween.target == target);
 
         public static bool IsTweening(object target) => tweens.Exists(tween => tween.target == target);
 
@@ -116,9 +117,6 @@ namespace DG.Tweening
         /// <summary>Swings back and forth vibrato times, fading out, and is zero at the end.</summary>
         static float Punch(float progress, int vibrato) =>
             progress >= 1 ? 0 : (float)(Math.Sin(progress * Math.PI * (vibrato + 1)) * (1 - progress));
-
-        /// <summary>Stops the tweens running on the target where they are.</summary>
-        public static int DOKill(this Component target) => DOTween.Kill(target);
 
         public static Tween DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false) =>
             DOTween.Add(t, duration, () =>
