@@ -264,7 +264,7 @@ namespace Assets.Script
         IEnumerator createBox(int r, int x, int y)
         {
             yield return new WaitForSeconds(r * 0.1f);
-            GameObject tempBox = Instantiate(box, new Vector3(x * this.offset, y * this.offset, 0.1f), Quaternion.identity) as GameObject;
+            GameObject tempBox = Instantiate(box, new Vector3(x * this.offset, y * this.offset, 0.1f), Quaternion.identity);
 
             // The box, like each tile, is named after its cell index.
             tempBox.name = (x + this.column * y) + string.Empty;
@@ -456,7 +456,7 @@ namespace Assets.Script
             {
                 case 0:
                     this.coinCount = this.coinCount + 1;
-                    GameObject tempCoin = Instantiate(this.coin, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity) as GameObject;
+                    GameObject tempCoin = Instantiate(this.coin, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity);
                    
                     tempCoin.name = (x + this.column * y) + string.Empty;
                     tempCoin.transform.SetParent(this.parent.transform);
@@ -472,7 +472,7 @@ namespace Assets.Script
                     break;
                 case 1:
                     this.swordCount = this.swordCount + 1;
-                    GameObject tempSword = Instantiate(this.sword, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity) as GameObject;
+                    GameObject tempSword = Instantiate(this.sword, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity);
 
                     tempSword.name = (x + this.column * y) + string.Empty;
                     tempSword.transform.SetParent(this.parent.transform);
@@ -487,7 +487,7 @@ namespace Assets.Script
                     break;
                 case 2:
                     this.sheildCount = this.sheildCount + 1;
-                    GameObject tempSheild = Instantiate(this.sheild, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity) as GameObject;
+                    GameObject tempSheild = Instantiate(this.sheild, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity);
                     
                     tempSheild.name = (x + this.column * y) + string.Empty;
                     tempSheild.GetComponent<Sheild>().id = this.sheildCount;
@@ -501,7 +501,7 @@ namespace Assets.Script
                     break;
                 case 3:
                     this.gunCount = this.gunCount + 1;
-                    GameObject tempGun = Instantiate(this.gun, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity) as GameObject;
+                    GameObject tempGun = Instantiate(this.gun, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity);
                     
                     tempGun.name = (x + this.column * y) + string.Empty;
                     tempGun.transform.SetParent(this.parent.transform);
@@ -515,7 +515,7 @@ namespace Assets.Script
                     break;
                 case 4:
                     this.healthCount = this.healthCount + 1;
-                    GameObject tempHealth = Instantiate(this.health, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity) as GameObject;
+                    GameObject tempHealth = Instantiate(this.health, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity);
                     
                     tempHealth.name = (x + this.column * y) + string.Empty;
                     tempHealth.transform.SetParent(this.parent.transform);
@@ -529,7 +529,7 @@ namespace Assets.Script
                     break;
                 case 5:
                     this.bulletCount = this.bulletCount + 1;
-                    GameObject tempBullet = Instantiate(this.bullet, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity) as GameObject;
+                    GameObject tempBullet = Instantiate(this.bullet, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity);
                     
                     tempBullet.name = (x + this.column * y) + string.Empty;
                     tempBullet.GetComponent<Bullet>().id = this.bulletCount;
@@ -543,7 +543,7 @@ namespace Assets.Script
                     break;
                 case 6:
                     this.enimeCount = this.enimeCount + 1;
-                    GameObject tempEnime = Instantiate(this.enime, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity) as GameObject;
+                    GameObject tempEnime = Instantiate(this.enime, new Vector3(x * this.offset, y * this.offset, 0f), Quaternion.identity);
                     
                     tempEnime.name = (x + this.column * y) + string.Empty;
                     tempEnime.GetComponent<Enime>().id = this.enimeCount;

@@ -85,7 +85,7 @@ namespace Assets.Script
             yield return new WaitForSeconds(waitTime + 0.5f);
             GetComponent<AudioController.AudioControl>().gunShootPlay();
             deltaTime = 0.5f;
-            GameObject shootObject = Instantiate(bulletHoles, new Vector3(moveble.transform.position.x, moveble.transform.position.y, -10f), Quaternion.identity) as GameObject;
+            GameObject shootObject = Instantiate(bulletHoles, new Vector3(moveble.transform.position.x, moveble.transform.position.y, -10f), Quaternion.identity);
             yield return new WaitForSeconds(0.8f);
             // A shot enemy under shadows drops a five-coin bonus and ends the power.
             if(PowerControl.PowerController.shadows)
@@ -130,7 +130,7 @@ namespace Assets.Script
                 Destroy(enime.gameObject);
             });
             GetComponent<AudioController.AudioControl>().enimyKillPlay();
-            GameObject tempEnimeBlood = Instantiate(enimeBlood, new Vector3(enime.transform.position.x, enime.transform.position.y, -10f), Quaternion.identity) as GameObject;
+            GameObject tempEnimeBlood = Instantiate(enimeBlood, new Vector3(enime.transform.position.x, enime.transform.position.y, -10f), Quaternion.identity);
             yield return new WaitForSeconds(1f);
             Destroy(tempEnimeBlood.gameObject);
         }

@@ -50,7 +50,7 @@ namespace Assets.Script.API
             {
 
                 string json = (www.downloadHandler.text);
-                UserLogin user = JsonUtility.FromJson<UserLogin>(json.ToString());
+                UserLogin user = JsonUtility.FromJson<UserLogin>(json);
                 userToken = user.token;
                 if (user.token == null)
                 {
@@ -71,7 +71,7 @@ namespace Assets.Script.API
 
                         isLoggedIn = true;
                         string regJson = (wwwreg.downloadHandler.text);
-                        UserRegister userReg = JsonUtility.FromJson<UserRegister>(regJson.ToString());
+                        UserRegister userReg = JsonUtility.FromJson<UserRegister>(regJson);
                         userToken = userReg.token;
                         Debug.Log("dsaddsakdfsdfsd");
                         StartCoroutine(leaderBoard());

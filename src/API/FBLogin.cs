@@ -33,7 +33,7 @@ namespace Assets.Script.API
             }
             string id = result.ResultDictionary["id"].ToString();
             string[] nickName = result.ResultDictionary["name"].ToString().Split(' ');
-            GetComponent<APICaller>().login(id.ToString(), nickName[0]);
+            GetComponent<APICaller>().login(id, nickName[0]);
 
         }
         protected override void OnLogInAPI()

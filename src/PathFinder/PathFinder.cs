@@ -46,15 +46,15 @@ namespace Assets.Script.PathFinder
             foreach (Transform child in parent.transform)
             {
                 MainObject tempObject = child.GetComponent<MainObject>();
-                if (name == ObjectNames.sword && tempObject.name.ToString() == ObjectNames.enime)
+                if (name == ObjectNames.sword && tempObject.name == ObjectNames.enime)
                 {
                         tempArray.Add(tempObject.index);
-                        tempArray2.Add(tempObject.name.ToString());
+                        tempArray2.Add(tempObject.name);
                 }
-                else if (tempObject.name.ToString() == name.ToString() && tempObject.index != -1)
+                else if (tempObject.name == name && tempObject.index != -1)
                 {
                     tempArray.Add(tempObject.index);
-                    tempArray2.Add(tempObject.name.ToString());
+                    tempArray2.Add(tempObject.name);
                 }
             }
 
