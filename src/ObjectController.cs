@@ -235,13 +235,11 @@ namespace Assets.Script
         /// </summary>
         private int getIndexX(int index)
         {
-            int i = index % 5;
-            return i;
+            return index % 5;
         }
         private int getIndexY(int index)
         {
-            int i = index / 5;
-            return i;
+            return index / 5;
         }
 
         /// <summary>
@@ -652,8 +650,7 @@ namespace Assets.Script
             GetComponent<CoinCounter>().setCoincount(PlayerPrefs.GetInt("Coin"));
             // The saved score minus 1, followed by updateScore(1), restores the total through the
             // same path that refreshes the score display.
-            int score = PlayerPrefs.GetInt("Score") - 1;
-            LevelController.gameScore = score;
+            LevelController.gameScore = PlayerPrefs.GetInt("Score") - 1;
             GetComponent<LevelController>().updateScore(1);
             GetComponent<PowerUIController>().powerLevelController(LevelController.level, 2f);
         }

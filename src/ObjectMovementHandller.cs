@@ -43,8 +43,7 @@ namespace Assets.Script
                if(PowerControl.PowerController.shadows)
                 {
                     GetComponent<PowerControl.PowerController>().shadowsButtonClicked();
-                    MainObject tempMain = child.GetComponent<MainObject>();
-                    tempMain.index = -1;
+                    child.GetComponent<MainObject>().index = -1;
                     Destroy(child.gameObject);
                 }
                 else {
@@ -63,7 +62,6 @@ namespace Assets.Script
         public IEnumerator coinMove(GameObject moveble)
         {
             deltaTime = 0.6f;
-            MainObject mainObject = moveble.GetComponent<MainObject>();
             // The tween snaps to whole units and ends at z -400, in front of the board.
             moveble.transform.DOMove(new Vector3(this.coinBox.transform.position.x, this.coinBox.transform.position.y, -400), 0.6f, true);
             moveble.transform.DOPunchScale(moveble.transform.localScale * (1f), 0.6f, 1, 1f);
@@ -102,7 +100,6 @@ namespace Assets.Script
         IEnumerator sheildMove(GameObject moveble)
         {
             deltaTime = 0.6f;
-            MainObject mainObject = moveble.GetComponent<MainObject>();
             moveble.transform.DOMove(new Vector3(this.sheildBox.transform.position.x, this.sheildBox.transform.position.y, -100), 0.6f, true);
             moveble.transform.DOPunchScale(moveble.transform.localScale * (3f), 0.6f, 1, 1f);
             moveble.transform.DOScale(moveble.transform.localScale * (0.7f), 0.6f);
@@ -113,7 +110,6 @@ namespace Assets.Script
         {
             GetComponent<AudioController.AudioControl>().healthPitchPlay();
             deltaTime = 0.6f;
-            MainObject mainObject = moveble.GetComponent<MainObject>();
             // The x comes from healthBox and the y from sheildBox.
             moveble.transform.DOMove(new Vector3(this.healthBox.transform.position.x, this.sheildBox.transform.position.y, -500), 0.6f, true);
             moveble.transform.DOPunchScale(moveble.transform.localScale * (3f), 0.6f, 1, 1f);

@@ -98,8 +98,6 @@ namespace Assets.Script.API
             {
                 StartCoroutine(getUserScore());
                 GetComponent<LeaderBoardHandler>().countWaitTime();
-                WWWForm form = new WWWForm();
-
                 UnityWebRequest www = UnityWebRequest.Get(APIConstants.URI + "getScores/:limit=10");
                 www.SetRequestHeader("Authorization", userToken);
                 yield return www.Send();
@@ -112,8 +110,6 @@ namespace Assets.Script.API
                 {
                     string rankingOfUsers = (www.downloadHandler.text);
                     Debug.Log(rankingOfUsers);
-                    Dictionary<string, object> val = new Dictionary<string, object>();
-
                     LeaderBoard[] user = FromJson<LeaderBoard>(rankingOfUsers);
 
                     GetComponent<LeaderBoardHandler>().addValues(user);
@@ -141,8 +137,6 @@ namespace Assets.Script.API
 
         IEnumerator getUserScore()
         {
-            WWWForm form = new WWWForm();
-
             UnityWebRequest www = UnityWebRequest.Get(APIConstants.URI + "getScore");
             www.SetRequestHeader("Authorization", userToken);
             yield return www.Send();

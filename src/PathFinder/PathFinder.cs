@@ -147,10 +147,8 @@ namespace Assets.Script.PathFinder
 
         void combinationCount(List<int> array, int index)
         {
-            List<int> temp = new List<int>();
-            // This assigns a reference, so the recursion empties the list passed in by the caller.
-            temp = array;
-            recursiveFuntion(temp, index, 0);
+            // The recursion empties the list passed in by the caller.
+            recursiveFuntion(array, index, 0);
         }
 
         /// <summary>

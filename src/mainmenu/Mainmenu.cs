@@ -155,7 +155,7 @@ namespace Assets.Script.mainmenu
                 // Next(1, 5) returns 1 to 4, so the quiet gap between bursts is 1, 2, 3 or 4 whole
                 // seconds, never a fraction.
                 float rnd = random.Next(1, 5);
-                yield return new WaitForSeconds(rnd * 1);
+                yield return new WaitForSeconds(rnd);
 
 
                 
