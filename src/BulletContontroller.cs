@@ -142,22 +142,22 @@ namespace Assets.Script
         {
             /*Method for calling bullet Move and bullet shake Method */
 
-            int x = 0;
+            int target = 0;
 
             if(value+ bulletValue > 6)
             {
-                x = 6;
+                target = 6;
             }
             else
             {
-                x = (value + bulletValue);
+                target = (value + bulletValue);
             }
-            // Passes only the number of new bullets, e.g. value 2 plus 3 gives x 5, so bulletMove
-            // gets 3.
-            StartCoroutine(bulletMove(x- value));
-            // Icons from the current count up to x are turned on one by one.
-            StartCoroutine(bulletShake(value, x));
-            value = x;
+            // Passes only the number of new bullets, e.g. value 2 plus 3 gives target 5, so
+            // bulletMove gets 3.
+            StartCoroutine(bulletMove(target- value));
+            // Icons from the current count up to target are turned on one by one.
+            StartCoroutine(bulletShake(value, target));
+            value = target;
 
         }
 

@@ -14,11 +14,11 @@ namespace Assets.Script
         /// </summary>
         public static int value=0;
 
-        public void coinCounter(int text)
+        public void coinCounter(int count)
         {
 
             // Each unit is worth Coin.coinValue, e.g. 3 with coinValue 10 adds 30.
-            value += text * Coin.coinValue;
+            value += count * Coin.coinValue;
             coinText.text = value+string.Empty;
 
         }

@@ -271,15 +271,15 @@ namespace Assets.Script
 
         /// <summary>
         /// Applies the effect of a resolved chain of count tiles of the given kind. damageTemp sums
-        /// the values of touched enemies. enimeObject is the negated total value of the enemies
-        /// left, which becomes the incoming attack. delayTime adds up the animation lengths, so the
-        /// input lock and the bars wait for them.
+        /// the values of touched enemies. enimeAttackValue is the negated total value of the
+        /// enemies left, which becomes the incoming attack. delayTime adds up the animation
+        /// lengths, so the input lock and the bars wait for them.
         /// </summary>
         private void touchObjectController(string name, int count)
         {
             float delayTime = 0;
 
-            int enimeObject = 0;
+            int enimeAttackValue = 0;
             List<Transform> movebleList = new List<Transform>();
             int damageTemp = 0;
             foreach (Transform transform in this.parent.transform)
@@ -289,7 +289,7 @@ namespace Assets.Script
 
                 if (mainObject.name == ObjectNames.enime)
                 {
-                    bool delected = false;
+                    bool touched = false;
                     foreach (var touchObject in MainObject.touchedList)
                     {
                         if (touchObject.index == mainObject.index)
@@ -297,17 +297,17 @@ namespace Assets.Script
                             Enime enimeValue = transform.GetComponent<Enime>();
                             damageTemp = damageTemp + enimeValue.value;
                             delayTime++;
-                            delected = true;
+                            touched = true;
                             break;
                         }
                     }
-                    if (!delected)
+                    if (!touched)
                     {
                         movebleList.Add(transform);
                         // The cast assumes every tile named as an enemy carries an Enime
                         // component.
                         Enime enimeValue = (Enime)mainObject;
-                        enimeObject = enimeObject - enimeValue.value;
+                        enimeAttackValue = enimeAttackValue - enimeValue.value;
                     }
                 }
             }
@@ -365,7 +365,7 @@ namespace Assets.Script
                                 tempList.Add(tempEnime.index);
                                 globelCount--;
                                 damageTemp = damageTemp + tempEnime.value;
-                                enimeObject = enimeObject + tempEnime.value;
+                                enimeAttackValue = enimeAttackValue + tempEnime.value;
                                 movebleList.Remove(transform.transform);
                                 int r = random.Next(1, 7);
                                 
@@ -404,7 +404,7 @@ namespace Assets.Script
                 {
                     delayTime = delayTime + 0.5f;
                 }
-                GetComponent<UIControl>().updateAttack(enimeObject, delayTime);
+                GetComponent<UIControl>().updateAttack(enimeAttackValue, delayTime);
                 delayTime = delayTime + 2.5f;
             }
             // Poison cancels this round's attack once. The flag is cleared and its star effects

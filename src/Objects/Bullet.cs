@@ -101,14 +101,14 @@ namespace Assets.Script.Objects
             // backtracking and clearing the list reach each tile.
             if (isSelected)
             {
-                bool temp = false;
+                bool stillTouched = false;
                 foreach (var item in touchedList)
                 {
                     if (index == item.index)
-                        temp = true;
+                        stillTouched = true;
                 }
 
-                isSelected = temp;
+                isSelected = stillTouched;
             }
 
             if (!isSelected)

@@ -102,15 +102,15 @@ namespace Assets.Script.Objects
             // colour is then restored below.
             if (isSelected)
             {
-                bool temp = false;
+                bool stillTouched = false;
                 foreach (var item in touchedList)
 
                 {
                     if (index == item.index)
-                        temp = true;
+                        stillTouched = true;
                 }
 
-                isSelected = temp;
+                isSelected = stillTouched;
             }
 
             if (!isSelected)

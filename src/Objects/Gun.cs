@@ -89,14 +89,14 @@ namespace Assets.Script.Objects
             // A tile is deselected and recoloured once it is gone from touchedList.
             if (isSelected)
             {
-                bool temp = false;
+                bool stillTouched = false;
                 foreach (var item in touchedList)
                 {
                     if (index == item.index)
-                        temp = true;
+                        stillTouched = true;
                 }
 
-                isSelected = temp;
+                isSelected = stillTouched;
             }
 
             if (!isSelected)

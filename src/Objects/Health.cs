@@ -90,14 +90,14 @@ namespace Assets.Script.Objects
             // Selection lasts only while this index is in touchedList.
             if (isSelected)
             {
-                bool temp = false;
+                bool stillTouched = false;
                 foreach (var item in touchedList)
                 {
                     if (index == item.index)
-                        temp = true;
+                        stillTouched = true;
                 }
 
-                isSelected = temp;
+                isSelected = stillTouched;
             }
 
             if (!isSelected)

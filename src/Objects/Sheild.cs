@@ -89,15 +89,15 @@ namespace Assets.Script.Objects
             // A tile that is gone from touchedList is deselected and recoloured.
             if (isSelected)
             {
-                bool temp = false;
+                bool stillTouched = false;
                 foreach (var item in touchedList)
 
                 {
                     if (index == item.index)
-                        temp = true;
+                        stillTouched = true;
                 }
 
-                isSelected = temp;
+                isSelected = stillTouched;
             }
 
             if (!isSelected)

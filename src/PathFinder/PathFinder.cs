@@ -40,38 +40,38 @@ namespace Assets.Script.PathFinder
         /// </summary>
         bool pathFind(string name)
         {
-            List<int> tempArray = new List<int>();
-            List<string> tempArray2 = new List<string>();
+            List<int> indexList = new List<int>();
+            List<string> nameList = new List<string>();
 
             foreach (Transform child in parent.transform)
             {
                 MainObject tempObject = child.GetComponent<MainObject>();
                 if (name == ObjectNames.sword && tempObject.name == ObjectNames.enime)
                 {
-                        tempArray.Add(tempObject.index);
-                        tempArray2.Add(tempObject.name);
+                        indexList.Add(tempObject.index);
+                        nameList.Add(tempObject.name);
                 }
                 else if (tempObject.name == name && tempObject.index != -1)
                 {
-                    tempArray.Add(tempObject.index);
-                    tempArray2.Add(tempObject.name);
+                    indexList.Add(tempObject.index);
+                    nameList.Add(tempObject.name);
                 }
             }
 
             bool check = false;
             int j = 0;
-            foreach (int itemOne in tempArray)
+            foreach (int itemOne in indexList)
             {
-                List<int> tempNumber=new List<int>();
+                List<int> combination=new List<int>();
                 // A chain may not start on an enemy, but an enemy can be the second or third tile
                 // of a sword chain.
-                if (tempArray2[j] != ObjectNames.enime && !check)
+                if (nameList[j] != ObjectNames.enime && !check)
                 {
-                    foreach (var itemtwo in tempArray)
+                    foreach (var itemtwo in indexList)
                     {
                         if (itemtwo != itemOne && valueChecked(itemOne, itemtwo))
                         {
-                            foreach (var itemthree in tempArray)
+                            foreach (var itemthree in indexList)
                             {
                                 // The three tiles must be distinct, with 1-2 and 2-3 adjacent. For
                                 // example, 0, 1, 7 qualifies.
@@ -79,16 +79,16 @@ namespace Assets.Script.PathFinder
                                 {
                                     // The remove-then-add step keeps each index once and moves it
                                     // to the end.
-                                    tempNumber.Remove(itemOne);
-                                        tempNumber.Add(itemOne);
-                                    tempNumber.Remove(itemtwo);
-                                        tempNumber.Add(itemtwo);
-                                    tempNumber.Remove(itemthree);
-                                        tempNumber.Add(itemthree);
+                                    combination.Remove(itemOne);
+                                        combination.Add(itemOne);
+                                    combination.Remove(itemtwo);
+                                        combination.Add(itemtwo);
+                                    combination.Remove(itemthree);
+                                        combination.Add(itemthree);
                                         // Only levels below 5 highlight the found combination.
                                         if (LevelController.level < 5)
                                     {
-                                            GetComponent<TalentController>().showCombination(tempNumber);
+                                            GetComponent<TalentController>().showCombination(combination);
                                     }
 
                                     check = true;
@@ -101,8 +101,8 @@ namespace Assets.Script.PathFinder
                 j = j + 1;
             }
 
-            tempArray.Clear();
-            tempArray2.Clear();
+            indexList.Clear();
+            nameList.Clear();
             return check;
         }
 

@@ -59,9 +59,9 @@ namespace Assets.Script.PowerControl
                     // Child 1 of an enemy is the marker that shadowButtonClick turned on; it is
                     // hidden for every enemy, selected or not.
                     obj.transform.GetChild(1).gameObject.SetActive(false);
-                    foreach (MainObject TempObj in MainObject.touchedList)
+                    foreach (MainObject touched in MainObject.touchedList)
                     {
-                        if (TempObj.index == tempMainObject.index)
+                        if (touched.index == tempMainObject.index)
                         {
                             GameObject movebleCoin = Instantiate(coin, obj.transform.position, Quaternion.identity);
                             GetComponent<CoinCounter>().coinCounter(5);
@@ -115,7 +115,7 @@ namespace Assets.Script.PowerControl
             colorChange(gameObject, 5);
             GetComponent<AudioControl>().powerClickedPlay();
             //count numbers of coins to generate bullets
-            int countCount = 0;
+            int coinCount = 0;
 
             powerDiscriptionShow(2);
             powerButtonClickedDiseble(2);
@@ -124,21 +124,21 @@ namespace Assets.Script.PowerControl
                 MainObject tempMainObject = obj.GetComponent<MainObject>();
                 if (tempMainObject.name == ObjectNames.coin)
                 {
-                    countCount++;
+                    coinCount++;
                     //Generate new bullets
-                    GameObject newX = Instantiate(bullet, obj.transform.position, Quaternion.identity);
+                    GameObject newBullet = Instantiate(bullet, obj.transform.position, Quaternion.identity);
                     // this part is for animation when new bullet is created
-                    newX.transform.DOScale(new Vector3(0, 0, 0), 0f);
+                    newBullet.transform.DOScale(new Vector3(0, 0, 0), 0f);
                     // Each bullet grows a little slower than the last, so the third coin found
                     // takes 0.24 seconds and the bullets appear in a ripple.
-                    newX.transform.DOScale(new Vector3(30, 30, 30), 0.08f * countCount);
-                    newX.name = ObjectNames.bullet;
+                    newBullet.transform.DOScale(new Vector3(30, 30, 30), 0.08f * coinCount);
+                    newBullet.name = ObjectNames.bullet;
                     //update bulles function 
-                    MainObject newXobj = newX.GetComponent<MainObject>();
-                    newXobj.index = tempMainObject.index;
-                    newXobj.name = ObjectNames.bullet;
-                    newXobj.inTabel = true;
-                    newX.transform.SetParent(grid.transform);
+                    MainObject newBulletObject = newBullet.GetComponent<MainObject>();
+                    newBulletObject.index = tempMainObject.index;
+                    newBulletObject.name = ObjectNames.bullet;
+                    newBulletObject.inTabel = true;
+                    newBullet.transform.SetParent(grid.transform);
                     // The old coin keeps -1 for the rest of this frame because Destroy takes
                     // effect only at the end of the frame, and the copied index now belongs to the
                     // bullet.
@@ -237,9 +237,9 @@ namespace Assets.Script.PowerControl
 
                     // Each star is placed 20 units above its enemy at z -500, so it draws in front
                     // of the board.
-                    GameObject temp = Instantiate(starParticalSystem, new Vector3(obj.transform.position.x, obj.transform.position.y + 20, -500), Quaternion.identity);
-                    temp.SetActive(true);
-                    temp.transform.SetParent(starParent.transform);
+                    GameObject star = Instantiate(starParticalSystem, new Vector3(obj.transform.position.x, obj.transform.position.y + 20, -500), Quaternion.identity);
+                    star.SetActive(true);
+                    star.transform.SetParent(starParent.transform);
                 }
 
             }
@@ -251,18 +251,18 @@ namespace Assets.Script.PowerControl
         /// </summary>
         public void beastButtonClicked(GameObject gameObject)
         {
-            int enmeCount = 0;
+            int enemyCount = 0;
             powerDiscriptionShow(8);
             foreach (Transform obj in grid.transform)
             {
                 MainObject tempMainObject = obj.GetComponent<MainObject>();
                 if (tempMainObject.name == ObjectNames.enime)
                 {
-                    enmeCount++;
+                    enemyCount++;
 
                 }
             }
-            if (enmeCount > 0)
+            if (enemyCount > 0)
             {
                 gameObject.GetComponent<BoxCollider2D>().enabled = false;
                 colorChange(gameObject, 3);
@@ -382,7 +382,7 @@ namespace Assets.Script.PowerControl
         private void colorChange(GameObject gameObject, int count)
         {
             ColorBlock colors = gameObject.GetComponent<Button>().colors;
-            ColorBlock temp = gameObject.GetComponent<Button>().colors;
+            ColorBlock savedColors = gameObject.GetComponent<Button>().colors;
             // The disabled colour is white during the flash so the orange tween shows on a button
             // that has just been made non-interactive.
             colors.disabledColor = new Color(1f, 1f, 1f, 1f);
@@ -390,7 +390,7 @@ namespace Assets.Script.PowerControl
             gameObject.GetComponent<Button>().colors = colors;
             gameObject.GetComponent<Image>().DOColor(new Color(1f, 0.29f, 0.0666f), 1).SetLoops(count).OnComplete(delegate ()
              {
-                 gameObject.GetComponent<Button>().colors = temp;
+                 gameObject.GetComponent<Button>().colors = savedColors;
                  gameObject.GetComponent<Image>().DOColor(new Color(1f, 1f, 1f), 1);
              });
         }

@@ -108,17 +108,17 @@ namespace Assets.Script.PowerControl
             }
             
             powerButtonClickedEnable();
-            PowerDetails temp = gameObject.GetComponent<PowerDetails>();
+            PowerDetails details = gameObject.GetComponent<PowerDetails>();
             // coinCount() > cost - 1 means the player can afford the power when the coins equal
             // the cost exactly.
-            if (GetComponent<CoinCounter>().coinCount()>temp.coinCost-1 && buttonCount<3)
+            if (GetComponent<CoinCounter>().coinCount()>details.coinCost-1 && buttonCount<3)
             {
-                GetComponent<CoinCounter>().coinCounter( -temp.coinCost);
-                selectivePower.transform.GetChild(temp.index).gameObject.SetActive(true);
-                powerSelectingWindow.transform.GetChild(temp.index).gameObject.SetActive(false);
+                GetComponent<CoinCounter>().coinCounter( -details.coinCost);
+                selectivePower.transform.GetChild(details.index).gameObject.SetActive(true);
+                powerSelectingWindow.transform.GetChild(details.index).gameObject.SetActive(false);
                 // Takes buttonCount below three, so at most three powers are bought before the
                 // window closes.
-                StartCoroutine(coinMove(temp.coinCost,gameObject));
+                StartCoroutine(coinMove(details.coinCost,gameObject));
                 buttonCount++;
             }
             else if (buttonCount < 3)

@@ -111,15 +111,15 @@ namespace Assets.Script.TalentView
                         // A selector is placed on each tile whose index is listed in the hint.
                         if (mainObject.index == item)
                         {
-                            GameObject inisiate = Instantiate(selecter, child.transform.position, Quaternion.identity);
-                            inisiate.transform.SetParent(parentGrid.transform);
+                            GameObject marker = Instantiate(selecter, child.transform.position, Quaternion.identity);
+                            marker.transform.SetParent(parentGrid.transform);
                             Vector3 scale = child.transform.localScale;
                                 // The tile grows to 1.5 times its size over 0.5 s, snaps back,
                                 // then the selector is destroyed after a further 0.5 s.
                                 child.transform.DOScale(scale* 1.5f, 0.5f).OnComplete(() => {
                                     child.transform.localScale = scale;
                                     child.transform.DOScale(scale, 0.5f).OnComplete(() => {
-                                        Destroy(inisiate);
+                                        Destroy(marker);
                                     });
                                     
                                     });
